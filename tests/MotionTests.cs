@@ -12,13 +12,14 @@ public class CamerashakeTests
         camera.AddComponent<Camerashake>();
         World.Run(1 / 60f);
 
-        Camerashake.cameraShake.StartShake(2, 1);
+        // Still 1 strong when the second runs out.
+        Camerashake.cameraShake.StartShake(1, 2);
         Vector3 shaken = camera.transform.position;
         Assert.NotEqual(new Vector3(0, 5, -10), shaken);
-        Assert.InRange(shaken.x, -1, 1);
-        Assert.InRange(shaken.y, 4, 6);
+        Assert.InRange(shaken.x, -2, 2);
+        Assert.InRange(shaken.y, 3, 7);
 
-        World.Run(2.1f);
+        World.Run(1.1f);
         Assert.Equal(new Vector3(0, 5, -10), camera.transform.position);
     }
 }
