@@ -3,7 +3,7 @@ using Xunit;
 
 public class BallControllerTests
 {
-    GameMaster gameMaster = GameMasterTests.Arena();
+    GameMaster gameMaster = World.Arena();
 
     BallController Ball()
     {
@@ -66,7 +66,7 @@ public class BoostPadTests
     [Fact]
     public void GivesACarBelowFullItsBoostThenRestsForItsDisableTime()
     {
-        GameMaster gameMaster = GameMasterTests.Arena();
+        GameMaster gameMaster = World.Arena();
         BoostPad pad = GameObject.Find("BoostPad").GetComponent<BoostPad>();
         SpriteRenderer sprite = pad.GetComponent<SpriteRenderer>();
         gameMaster.ball.transform.position = new Vector3(-12, 0.5f);

@@ -3,7 +3,7 @@ using Xunit;
 
 public class CarControllerTests
 {
-    GameMaster gameMaster = GameMasterTests.Arena();
+    GameMaster gameMaster = World.Arena();
 
     Rigidbody2D Body(CarController car)
     {

@@ -5,13 +5,7 @@ using Xunit;
 
 public class GameMasterTests
 {
-    GameMaster gameMaster = Arena();
-
-    public static GameMaster Arena()
-    {
-        World.Reset();
-        return Program.BuildArena();
-    }
+    GameMaster gameMaster = World.Arena();
 
     // The countdown or announcement, when it is shown.
     string Shown()
@@ -99,7 +93,7 @@ public class GameMasterTests
 
 public class GoalTests
 {
-    GameMaster gameMaster = GameMasterTests.Arena();
+    GameMaster gameMaster = World.Arena();
     Goal right = GameObject.Find("GoalRight").GetComponent<Goal>();
 
     [Fact]

@@ -23,6 +23,13 @@ static class World
         SceneManager.LoadScene("Test");
     }
 
+    // A new Arena_Small match, built as the example builds it.
+    public static GameMaster Arena()
+    {
+        Reset();
+        return Program.BuildArena();
+    }
+
     // Runs frames of 1/60 s for that long.
     public static void Run(float seconds)
     {
