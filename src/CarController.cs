@@ -180,7 +180,9 @@ public class CarController : MonoBehaviour
                     soundJump.clip = clipJumpGround;
                     soundJump.Play();
 
-                    // The extra jump expires extraJumpTimer seconds after the ground jump.
+                    // The extra jump expires extraJumpTimer seconds after the ground jump; an
+                    // earlier jump's timer stops, so it cannot end this jump's extra jump.
+                    StopAllCoroutines();
                     StartCoroutine(ExtraJumpTimer());
                 }
                 // Set on every frame the wheels touch ground, so one extra jump is ready each time

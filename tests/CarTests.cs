@@ -63,8 +63,16 @@ public class CarControllerTests
     {
         World.Run(3.1f);
         Jump(1.6f);
-        Jump(1 / 60f);
+        Jump(2 / 60f);
         Assert.Equal(new Vector2(0, 3.5f), Body(gameMaster.carLeft).velocity);
+
+        // Set down and jumping again within the first jump's timer, the new jump's timer counts.
+        gameMaster.carLeft.ResetCar();
+        Jump(1);
+        gameMaster.carLeft.ResetCar();
+        Jump(1);
+        Jump(1 / 60f);
+        Assert.Equal(new Vector2(0, 7), Body(gameMaster.carLeft).velocity);
     }
 
     [Fact]
