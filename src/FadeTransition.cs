@@ -35,10 +35,13 @@ public class FadeTransition : MonoBehaviour
 
     void OnGUI()
     {
-        // Runs inside OnGUI, which can be called several times per frame, so the fade may move
-        // faster than fadeSpeed per second.
-        alpha += fadeDir * fadeSpeed * Time.deltaTime;
-        alpha = Mathf.Clamp01(alpha);
+        // OnGUI can be called several times per frame, so the fade moves on the repaint only,
+        // at fadeSpeed per second.
+        if (Event.current.type == EventType.Repaint)
+        {
+            alpha += fadeDir * fadeSpeed * Time.deltaTime;
+            alpha = Mathf.Clamp01(alpha);
+        }
 
         GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
         GUI.depth = drawDepth;

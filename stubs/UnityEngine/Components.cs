@@ -108,12 +108,25 @@ namespace UnityEngine
         public GUIStyleState normal = new GUIStyleState();
     }
 
+    public enum EventType
+    {
+        Layout,
+        Repaint
+    }
+
+    // The event that OnGUI is called for.
+    public class Event
+    {
+        public static Event current;
+        public EventType type;
+    }
+
     public static class GUI
     {
         public static Color color = Color.white;
         public static int depth;
 
-        // The labels drawn in this frame.
+        // The labels drawn in this frame's repaint.
         public static readonly List<string> labels = new List<string>();
 
         public static void DrawTexture(Rect position, Texture2D image)
@@ -122,7 +135,10 @@ namespace UnityEngine
 
         public static void Label(Rect position, string text, GUIStyle style)
         {
-            labels.Add(text);
+            if (Event.current.type == EventType.Repaint)
+            {
+                labels.Add(text);
+            }
         }
     }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
     public static class PlayerLoop
     {
         // Runs one frame of the given length: Start where it is due, the bodies and contacts, then
-        // Update on every script, then the coroutines, then OnGUI.
+        // Update on every script, then the coroutines, then OnGUI for layout and for repaint.
         public static void RunFrame(float seconds)
         {
             Screen.ApplyResolution();
@@ -29,7 +29,12 @@ namespace UnityEngine
             Each(script => script.Send("Update"));
             Each(script => script.RunCoroutines());
             GUI.labels.Clear();
-            Each(script => script.Send("OnGUI"));
+            // OnGUI is called twice, to lay out and then to draw.
+            foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current = new Event { type = type };
+                Each(script => script.Send("OnGUI"));
+            }
             Input.EndFrame();
         }
 
