@@ -23,8 +23,13 @@ public class FadeTransition : MonoBehaviour
 
     void OnEnable()
     {
-        // Fades the cover away again after each scene load. The handler is never removed.
+        // Fades the cover away again after each scene load, until OnDisable removes the handler.
         SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    void OnDisable()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
     }
 
     // Use this for initialization

@@ -25,11 +25,13 @@ namespace UnityEngine.SceneManagement
             return active;
         }
 
-        // Ends the objects of the running scene and makes the named one active.
+        // Ends the objects of the running scene, sending OnDisable to their scripts, and makes the
+        // named one active.
         public static void LoadScene(string sceneName)
         {
             foreach (GameObject o in GameObject.scene)
             {
+                o.Send("OnDisable", null);
                 o.destroyed = true;
             }
             GameObject.scene.Clear();
