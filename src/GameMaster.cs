@@ -287,8 +287,7 @@ public class GameMaster : MonoBehaviour
         // This reads the field rather than the parameter; every call passes that field, so the two
         // match.
         string seconds = Mathf.FloorToInt(timeRemaining % 60).ToString("00");
-        string result = minutes + ":" + seconds;
-        return result;
+        return minutes + ":" + seconds;
     }
 
     private IEnumerator EndGame()
